@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChunkIdentifier : MonoBehaviour 
+{
+    /// <summary>
+    /// Set in the inspector. The component holds no other data.
+    /// </summary>
+    public string ChunkName;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ForceFontFiltering : MonoBehaviour 
+{
+    /// <summary>
+    /// Point filtering keeps glyph pixels sharp. The font texture is shared by every text using it.
+    /// </summary>
+    void Start()
+    {
+        ((MeshRenderer)this.GetComponent<MeshRenderer>()).material.mainTexture.filterMode = FilterMode.Point;
+    }
+}
