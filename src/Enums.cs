@@ -6,6 +6,7 @@ public enum ControlType
 
 enum KnownJoystickTypes
 {
+	Unknown,
 	Xbox360,
 	Ouya,
 	GameStick,

@@ -41,8 +41,8 @@ public class GUIInputHelper : MonoBehaviour
     {
         joystickNames = newNames;
 
-        // Pads whose names match no known type keep the enum's default value and fall through to
-        // the default button slots.
+        // Pads whose names match no known type keep the enum's default value, Unknown, and fall
+        // through to the default button slots.
         joystickTypes = new KnownJoystickTypes[newNames.Length];
         Debug.Log("Updated Joysticks:");
         for (int i = 0; i < joystickNames.Length; ++i)

@@ -22,7 +22,7 @@ public class GameGUI : MonoBehaviour
     }
     private void Update()
     {
-        if (LevelState.Instance.State == GameState.NotSetUp)
+        if (LevelState.Instance.State == GameState.NotStarted)
         {
             if (!startGUI.activeSelf)
                 startGUI.SetActive(true);
@@ -32,8 +32,8 @@ public class GameGUI : MonoBehaviour
 
         if (ingameGUI != null)
         {
-            // The in-game screen stays up through every state except not-set-up and quit.
-            if (LevelState.Instance.State != GameState.NotSetUp && LevelState.Instance.State != GameState.Quit)
+            // The in-game screen stays up through every state except not-started and quit.
+            if (LevelState.Instance.State != GameState.NotStarted && LevelState.Instance.State != GameState.Quit)
             {
                 if (!ingameGUI.activeSelf)
                     ingameGUI.SetActive(true);

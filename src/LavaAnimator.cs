@@ -19,8 +19,8 @@ public class LavaAnimator : MonoBehaviour {
 	}
 
 	private void Update () {
-		// Cycles through only five of the six frame slots at 5 fps.
-		int frame = (int)(Time.time * fps) % 5;
+		// Cycles through all frame slots at 5 fps.
+		int frame = (int)(Time.time * fps) % frames;
 
 		mat.mainTextureOffset = new Vector2(originalXOffset, frame * frameSize);
 	}

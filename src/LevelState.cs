@@ -154,7 +154,7 @@ public class LevelState : MonoBehaviour {
 		}
 		
 		if (Highscores.Count > 0) {
-			HighScore = 0;
+			HighScore = Highscores[0].Height;
 		}
 	}
 	
@@ -198,6 +198,7 @@ public class LevelState : MonoBehaviour {
 			PlayerPrefs.SetString(eName, Highscores[i].Name);
 		}
 		PlayerPrefs.Save();
+		HighScore = Highscores[0].Height;
 	}
 	
 	/// <summary>
@@ -425,7 +426,7 @@ public class LevelState : MonoBehaviour {
 				for (int i = 0; i < Players.Length; i++) {
 					if (Players[i] != null) {
 						if (Players[i].transform.position.y < lowerBound) {
-							Players[i].Kill("Camera");
+							Players[i].Kill("Camera", null);
 						}
 					}
 				}
@@ -624,7 +625,7 @@ public class LevelState : MonoBehaviour {
 				
 				float diff1 = Mathf.Min(0, PlayerCamMin[i] - playerLowest);
 				
-				if (diff1 > 0) {
+				if (diff1 < 0) {
 					playerLowest = Mathf.Min(playerLowest + diff1 * PlayerCameraFocus[i]);
 				}
 			}

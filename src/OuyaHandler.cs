@@ -12,6 +12,8 @@ public class OuyaHandler : MonoBehaviour {
     private PlayJamServices services;
 
 	void Start () {
+		services = GetComponent<PlayJamServices>();
+		Analytics.PizzaStoreOpen();
 	}
 
     public void PurchaseItem( string id ) {

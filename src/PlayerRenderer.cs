@@ -88,8 +88,8 @@ public class PlayerRenderer : MonoBehaviour {
 			}
 			
 			
-			// Both branches flip a positive jetpack z to negative, so z always ends up
-			// non-positive.
+			// Flying left puts the jetpack at a negative z; flying right, with the sprite flipped,
+			// at a positive z.
 			if (rigidbody.velocity.x < 0f) {
 				spriteSheet.SetTextureTilingY(1f);
 				extraAngle = Mathf.PI * 3f /4f;
@@ -100,7 +100,7 @@ public class PlayerRenderer : MonoBehaviour {
 				extraAngle = Mathf.PI / 4f;
 				spriteSheet.SetTextureTilingY(-1f);
 				
-				if (jetpack.transform.localPosition.z > 0f) {
+				if (jetpack.transform.localPosition.z < 0f) {
 					jetpack.transform.localPosition = new Vector3(jetpack.transform.localPosition.x, jetpack.transform.localPosition.y, -jetpack.transform.localPosition.z);
 				}
 			}

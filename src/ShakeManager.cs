@@ -3,8 +3,8 @@ using UnityEngine;
 public class ShakeManager : MonoBehaviour 
 {
 	/// <summary>
-	/// Offset read by other scripts through ShakeAmount; holds a constant ambient value of
-	/// ambientShake on every axis when no timed shake is running.
+	/// Offset read by other scripts through ShakeAmount; jitters at ambientShake strength when no
+	/// timed shake is running.
 	/// </summary>
 	public Vector3 Shake = Vector3.zero;
 	private static ShakeManager Instance;
@@ -30,7 +30,7 @@ public class ShakeManager : MonoBehaviour
 
 		if(shakeTime <= 0) 
 		{ 
-			Shake = Vector3.one * ambientShake;
+			Shake = Random.insideUnitSphere * ambientShake;
 		}
 		else 
 		{

@@ -5,11 +5,9 @@ public class SpinAudio : MonoBehaviour {
 	public AudioSource StartSound;
 	public AudioSource StopSound;
 
-	/// <summary>
-	/// StopSound is never played here.
-	/// </summary>
 	void SpinningStopped()
 	{
+		StopSound.Play();
 	}
 
 	void SpinningStarted()
