@@ -23,7 +23,7 @@ namespace UnityEngine
         public static int Frame { get; private set; }
         public static bool Quit { get; private set; }
         public static Action<string> Output = Console.WriteLine;
-        public static event Action<int> SceneLoaded;
+        public static Action<int> SceneLoaded;
         public static IList<string> Labels { get { return labels; } }
 
         public static void SetLayer(int index, string name) { layers[index] = name; }
@@ -34,7 +34,7 @@ namespace UnityEngine
             scenes[index] = new KeyValuePair<string, Action>(name, build);
         }
 
-        internal static int SceneIndex(string name)
+        public static int SceneIndex(string name)
         {
             foreach (var scene in scenes)
                 if (scene.Value.Key == name) return scene.Key;
