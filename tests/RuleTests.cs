@@ -102,4 +102,16 @@ public class RuleTests
             Assert.InRange(Game.Level.CameraFocusRange(0), 4.7f, 4.8f);
         }
     }
+
+    [Fact]
+    public void APaidPurchaseOpensTheSuccessPopup()
+    {
+        using (var game = new Game(2).Do("1"))
+        {
+            ((PlayJamServices)Object.FindObjectOfType(typeof(PlayJamServices))).AnswerPaid();
+            game.Do("buy pizza");
+            Assert.Equal("PurchaseCompleted", Game.Events.Last());
+            Assert.True(game.Shows("Popup: Thank you for your purchase!"));
+        }
+    }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
     public static class Application
     {
         public static int loadedLevel { get; internal set; }
-        public static string loadedLevelName { get { return Engine.SceneName(loadedLevel); } }
 
         // The load happens at the end of the frame.
         public static void LoadLevel(int index) { Engine.pendingLoad = index; }
@@ -69,7 +68,6 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     // The device: the start holds buttons by input name ("mouse0" for a mouse button, "touch" for a
@@ -108,7 +106,7 @@ namespace UnityEngine
 
         public static Touch GetTouch(int index)
         {
-            return new Touch { phase = before.Contains("touch") ? TouchPhase.Stationary : TouchPhase.Began, position = mousePosition };
+            return new Touch { phase = before.Contains("touch") ? TouchPhase.Stationary : TouchPhase.Began };
         }
     }
 
