@@ -84,12 +84,11 @@ public static class Scenes
         return scaler;
     }
 
-    static GameObject Chunk(string name, GameObject rockPrefab, GameObject spikesPrefab, int spikes)
+    static ChunkScript Chunk(string name, float y, GameObject rockPrefab, GameObject spikesPrefab, int spikes)
     {
-        var chunk = Obj(name, 0, 0);
+        var chunk = Obj(name, 0, y);
         var script = chunk.AddComponent<ChunkScript>();
-        script.RandomizeX = true;
-        float[][] rocks = { new[] { 0f, 5f }, new[] { -6f, 11f }, new[] { 6f, 16f } };
+        float[][] rocks = { new[] { 0f, 5f }, new[] { -5f, 10f }, new[] { 4f, 15f } };
         foreach (float[] at in rocks)
             Obj("RockSpawner", at[0], at[1], chunk.transform).AddComponent<RockSpawner>().Rock = rockPrefab;
         for (int i = 0; i < spikes; i++)
@@ -98,7 +97,7 @@ public static class Scenes
         trigger.AddComponent<ChunkTrigger>();
         Body(trigger, true, false);
         Box(trigger, 30, 1, true);
-        return Engine.Prefab(chunk);
+        return script;
     }
 
     static GameObject Player(int number, float x, RockRotater startRock)
@@ -155,8 +154,10 @@ public static class Scenes
         var levelObject = Obj("LevelState", 0, 0);
         var level = levelObject.AddComponent<LevelState>();
         level.IsMultiPlayer = multiPlayer;
-        level.Chunks = new[] { Chunk("Chunk", rockPrefab, spikes, 1) };
-        level.ChunksHard = new[] { Chunk("ChunkHard", rockPrefab, spikes, 2) };
+        level.Chunks = new[] { Engine.Prefab(Chunk("Chunk", 0, rockPrefab, spikes, 1).gameObject) };
+        level.ChunksHard = new[] { Engine.Prefab(Chunk("ChunkHard", 0, rockPrefab, spikes, 2).gameObject) };
+        level.Chunks[0].GetComponent<ChunkScript>().RandomizeX = true;
+        level.ChunksHard[0].GetComponent<ChunkScript>().RandomizeX = true;
         levelObject.AddComponent<ChunkContainer>().Chunks = new[] { level.Chunks[0], level.ChunksHard[0] };
         level.Music = Sound("Music", levelObject.transform);
         level.LavaRisingSound = Sound("LavaRisingSound", levelObject.transform);
@@ -197,10 +198,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
             Body(Obj("Piece", i - 1, 0, exploding.transform), true, false);
         Rock("Rock", 2, 17, 1.5f, false);
-        var firstTrigger = Obj("ChunkTrigger", 0, 22);
-        firstTrigger.AddComponent<ChunkTrigger>();
-        Body(firstTrigger, true, false);
-        Box(firstTrigger, 30, 1, true);
+        Chunk("FirstChunk", 22, rockPrefab, spikes, 1).FirstChunk = true;
 
         var debris = Obj("Debris", 0, 0);
         Body(debris, false, true).drag = 1;

@@ -25,19 +25,20 @@ public class JobTests
 
             game.Do(round.Skip(1).Take(7).ToArray());
             Assert.Equal(GameState.Started, Game.Level.State);
-            Assert.NotNull(Game.Find("Chunk"));
-            Assert.NotNull(Game.Find<RockRotater>("0"));
+            Assert.Equal("0", Game.Find<Jumper2>("Player1").attachedRock.name);
             Assert.True(Game.Level.IsLavaRising);
+            Assert.Null(Game.Find("Chunk"));
 
-            game.Do(round.Skip(8).Take(2).ToArray());
+            game.Do(round.Skip(8).Take(3).ToArray());
+            Assert.NotNull(Game.Find("Chunk"));
             Assert.Equal(GameState.Ended, Game.Level.State);
             Assert.Equal("Lava", Game.Parameters("SinglePlayerDeath")["Object"]);
-            Assert.True(game.Shows("Score: New highscore / 26 m"));
+            Assert.True(game.Shows("Score: New highscore / 43 m"));
 
-            game.Do(round.Skip(10).ToArray());
+            game.Do(round.Skip(11).ToArray());
             Assert.Equal(2, game.Output.Count(line => line.EndsWith("scene 0 SinglePlayer")));
-            Assert.True(game.Shows("RecordText: 26 m"));
-            Assert.True(game.Shows("HighscoreScore: 26"));
+            Assert.True(game.Shows("RecordText: 43 m"));
+            Assert.True(game.Shows("HighscoreScore: 43"));
         }
     }
 
@@ -153,10 +154,7 @@ public class JobTests
         using (var game = new Game(0))
         {
             game.Do(Pad, "10", "2 Fire1", "160");
-            Transform player = Game.Find("Player1").transform;
-            Game.Find("ChunkTrigger").transform.position = player.position;
-            game.Do("2");
-            Game.Find("3").transform.position = player.position;
+            Game.Find("3").transform.position = Game.Find("Player1").transform.position;
             game.Do("2");
 
             Assert.Equal(new[] { "SinglePlayerGame", "SinglePlayerDeath", "SinglePlayerGame" }, Game.Events);
@@ -165,7 +163,7 @@ public class JobTests
             var death = Game.Parameters("SinglePlayerDeath");
             Assert.Equal("1", death["HeightInTens"]);
             Assert.Equal("Untagged", death["Object"]);
-            Assert.Equal("Chunk", death["Chunk"]);
+            Assert.Equal("FirstChunk", death["Chunk"]);
             Assert.Equal("3", death["ObjectId"]);
 
             game.Do("150 Player1Fire2", "5");
