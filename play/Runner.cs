@@ -16,13 +16,13 @@ public class Runner
     public Runner(Action<string> output)
     {
         this.output = output;
+        Scenes.Register();
         Engine.Output = line => output(Engine.Frame + " " + line);
         Engine.SceneLoaded = index => output(Engine.Frame + " scene " + index + " " + Engine.SceneName(index));
     }
 
     public void Start(int scene)
     {
-        Scenes.Register();
         UnityEngine.Random.seed = 1;
         Engine.Start(scene);
     }
@@ -101,7 +101,6 @@ public class Runner
     public static void Main(string[] args)
     {
         var runner = new Runner(Console.WriteLine);
-        Scenes.Register();
         int scene = 0;
         if (args.Length > 0 && !int.TryParse(args[0], out scene)) scene = Engine.SceneIndex(args[0]);
         runner.Start(scene);
