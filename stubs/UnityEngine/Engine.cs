@@ -1,6 +1,5 @@
 // Stand-in for the game engine: the host side that a start uses to register scenes and run frames.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
