@@ -154,10 +154,10 @@ public static class Scenes
         var levelObject = Obj("LevelState", 0, 0);
         var level = levelObject.AddComponent<LevelState>();
         level.IsMultiPlayer = multiPlayer;
-        level.Chunks = new[] { Engine.Prefab(Chunk("Chunk", 0, rockPrefab, spikes, 1).gameObject) };
-        level.ChunksHard = new[] { Engine.Prefab(Chunk("ChunkHard", 0, rockPrefab, spikes, 2).gameObject) };
-        level.Chunks[0].GetComponent<ChunkScript>().RandomizeX = true;
-        level.ChunksHard[0].GetComponent<ChunkScript>().RandomizeX = true;
+        ChunkScript normal = Chunk("Chunk", 0, rockPrefab, spikes, 1), hard = Chunk("ChunkHard", 0, rockPrefab, spikes, 2);
+        normal.RandomizeX = hard.RandomizeX = true;
+        level.Chunks = new[] { Engine.Prefab(normal.gameObject) };
+        level.ChunksHard = new[] { Engine.Prefab(hard.gameObject) };
         levelObject.AddComponent<ChunkContainer>().Chunks = new[] { level.Chunks[0], level.ChunksHard[0] };
         level.Music = Sound("Music", levelObject.transform);
         level.LavaRisingSound = Sound("LavaRisingSound", levelObject.transform);

@@ -44,11 +44,5 @@ public sealed class Game : IDisposable
         return FlurryAgent.Instance.Calls.Last(c => c.EventName == eventName).Parameters;
     }
 
-    public static string[] Prefs()
-    {
-        PlayerPrefs.Save();
-        return File.ReadAllLines(PlayerPrefs.Path);
-    }
-
     public void Dispose() { File.Delete(prefs); }
 }
