@@ -12,6 +12,7 @@ public static class Scenes
         Engine.SetLayer(11, "Deadly");
         Engine.DefineTag("Player");
         Engine.DefineTag("Lava");
+        Engine.DefineTag("Spikes");
         Engine.RegisterScene(0, "SinglePlayer", () => Round(false));
         Engine.RegisterScene(1, "MultiPlayer", () => Round(true));
         Engine.RegisterScene(2, "StoreTest", Store);
@@ -146,6 +147,7 @@ public static class Scenes
 
         var rockPrefab = Engine.Prefab(Rock("Rock", 0, 0, 1.5f, false));
         var spikes = Obj("Spikes", 0, 0);
+        spikes.tag = "Spikes";
         spikes.layer = Layers.Deadly;
         spikes.AddComponent<ChunkIdentifier>();
         Box(spikes, 2, 1, false);
@@ -178,13 +180,13 @@ public static class Scenes
         Body(lava, true, false);
         Box(lava, 60, 20, true).center = new Vector3(0, -10, 0);
 
-        var background = Obj("Background", 0, 0);
-        background.transform.localPosition = new Vector3(0, 0, 20);
+        var background = Obj("Background", 0, 0, camera.transform);
+        background.transform.localPosition = new Vector3(0, 0, 30);
         background.AddComponent<MeshRenderer>().material.SetColor("_TintColor", new Color(0.2f, 0.3f, 0.6f));
-        var tinter = background.AddComponent<BackgroundTinter>();
-        tinter.DestinationColor = new Color(0.8f, 0.2f, 0);
-        background.AddComponent<KeepUp>();
-        background.AddComponent<LavaCatchUp>().ObjectToCatchUpTo = camera.transform;
+        background.AddComponent<BackgroundTinter>().DestinationColor = new Color(0.8f, 0.2f, 0);
+        var catchUp = Obj("CatchUpProp", 0, 0);
+        catchUp.AddComponent<KeepUp>();
+        catchUp.AddComponent<LavaCatchUp>().ObjectToCatchUpTo = camera.transform;
 
         // The players on their start rocks, rocks above to land on, the trigger of the first chunk.
         int players = multiPlayer ? 4 : 1;

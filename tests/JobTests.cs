@@ -162,7 +162,7 @@ public class JobTests
             Assert.Equal("endTimedEvent", FlurryAgent.Instance.Calls[2].Method);
             var death = Game.Parameters("SinglePlayerDeath");
             Assert.Equal("1", death["HeightInTens"]);
-            Assert.Equal("Untagged", death["Object"]);
+            Assert.Equal("Spikes", death["Object"]);
             Assert.Equal("FirstChunk", death["Chunk"]);
             Assert.Equal("3", death["ObjectId"]);
 
@@ -199,11 +199,12 @@ public class JobTests
         using (var game = new Game(0))
         {
             Transform camera = Game.Find("Camera").transform;
-            Material lava = Game.Find<MeshRenderer>("Lava").material;
+            Material lava = Game.Find<MeshRenderer>("Lava").material, background = Game.Find<MeshRenderer>("Background").material;
             var shakes = new System.Collections.Generic.List<Vector3>();
             var frames = new System.Collections.Generic.HashSet<float>();
             game.Do("1");
             float slidIn = camera.position.y;
+            Assert.Equal(new Color(0.8f, 0.2f, 0).ToString(), background.GetColor("_TintColor").ToString());
             for (int i = 0; i < 60; i++)
             {
                 game.Do("1");
@@ -215,11 +216,13 @@ public class JobTests
             Assert.True(shakes.Distinct().Count() > 30);
             Assert.All(shakes, shake => Assert.InRange(shake.magnitude, 0f, 0.02f));
             Assert.Equal(6, frames.Count);
-            Assert.Equal(new Color(0.8f, 0.2f, 0).ToString(), Game.Find<MeshRenderer>("Background").material.GetColor("_TintColor").ToString());
 
             float resting = camera.position.y;
-            game.Do("2 Fire1", "40");
+            game.Do(Round().Skip(1).Take(7).ToArray());
             Assert.True(camera.position.y > resting + 2);
+            Assert.Equal(new Color(0.2f, 0.3f, 0.6f).ToString(), background.GetColor("_TintColor").ToString());
+            game.Do("200");
+            Assert.True(background.GetColor("_TintColor").r > 0.3f);
         }
     }
 
@@ -306,16 +309,16 @@ public class JobTests
             game.Do("200");
             Assert.True(debris.gameObject == null);
 
-            Transform background = Game.Find("Background").transform;
+            Transform prop = Game.Find("CatchUpProp").transform;
             game.Do("2 Fire1", "160");
             Assert.Equal(FilterMode.Point, Game.Find<MeshRenderer>("Score").material.mainTexture.filterMode);
             Game.Find("StartRock").transform.position = new Vector3(0, 200, 0);
             game.Do("30");
-            float caughtUp = background.position.y;
+            float caughtUp = prop.position.y;
             Assert.InRange(caughtUp, 100f, 200f);
-            background.position -= Vector3.up * 5;
+            prop.position -= Vector3.up * 5;
             game.Do("1");
-            Assert.True(background.position.y >= caughtUp);
+            Assert.True(prop.position.y >= caughtUp);
         }
     }
 }
