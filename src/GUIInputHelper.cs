@@ -185,9 +185,8 @@ public class GUIInputHelper : MonoBehaviour
 
     public static bool Held(GUIButtons button)
     {
-        // Scans every connected pad, including any beyond the fourth, which get a null name from
-        // GetButtonName.
-        for (int i = 0; i < joystickNames.Length; i++)
+        // Scans the connected pads up to the fourth, the last one that ButtonNames has a row for.
+        for (int i = 0; i < joystickNames.Length && i < ButtonNames.Length; i++)
         {
             if (Input.GetButton(GetButtonName(button, i)))
                 return true;
@@ -207,7 +206,7 @@ public class GUIInputHelper : MonoBehaviour
     
     public static bool Pressed(GUIButtons button)
     {
-        for (int i = 0; i < joystickNames.Length; i++)
+        for (int i = 0; i < joystickNames.Length && i < ButtonNames.Length; i++)
         {
             if (Input.GetButtonDown(GetButtonName(button, i)))
                 return true;
@@ -224,7 +223,7 @@ public class GUIInputHelper : MonoBehaviour
     
     public static bool Released(GUIButtons button)
     {
-        for (int i = 0; i < joystickNames.Length; i++)
+        for (int i = 0; i < joystickNames.Length && i < ButtonNames.Length; i++)
         {
             if (Input.GetButtonUp(GetButtonName(button, i)))
                 return true;

@@ -303,6 +303,11 @@ public class Jumper2 : MonoBehaviour
     /// </summary>
     public void Kill(string killer, GameObject killerObject, string chunk = "", string id = "")
     {
+        // A dead player's disabled script still gets collision messages; it dies only once.
+        if (!enabled)
+        {
+            return;
+        }
         if (OnKilled != null)
         {
             OnKilled(this, killerObject);
@@ -316,7 +321,7 @@ public class Jumper2 : MonoBehaviour
         {
             rigidbody.velocity = Vector3.zero;
         }
-        // Disabling stops Update and FixedUpdate, so a kill is handled once per frame path.
+        // Disabling stops Update and FixedUpdate and marks the player as dead for the check above.
         enabled = false;
         Destroy(GetComponentInChildren<MeshRenderer>());
         Destroy(gameObject, 1f);

@@ -642,7 +642,7 @@ public class LevelState : MonoBehaviour {
 		}
 		
 		float pos = 0;
-		int players = 0;
+		float players = 0;
 		for (int i = 0; i < Players.Length; i++) {
 			Jumper2 p = Players[i];
 			// Players whose focus has fully faded are skipped. Dead players keep their last
@@ -654,7 +654,7 @@ public class LevelState : MonoBehaviour {
 				PlayerCamPos[i] = p.transform.position.y;
 			}
 			pos += PlayerCamPos[i] * PlayerCameraFocus[i];
-			players++;
+			players += PlayerCameraFocus[i];
 		}
 		
 		// With no players counted this divides 0 by 0.

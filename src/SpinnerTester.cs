@@ -17,7 +17,7 @@ public class SpinnerTester : MonoBehaviour
 	{
 		Gizmos.DrawWireSphere(transform.position, 2);
 		// PlayerPosition is a local offset, turned into world space for the gizmo.
-		Gizmos.DrawWireSphere(transform.position + transform.TransformPoint(spinner.PlayerPosition), 0.5f);
+		Gizmos.DrawWireSphere(transform.TransformPoint(spinner.PlayerPosition), 0.5f);
 	}
 
 	// Use this for initialization

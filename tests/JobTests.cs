@@ -153,9 +153,9 @@ public class JobTests
     {
         using (var game = new Game(0))
         {
-            game.Do(Pad, "10", "2 Fire1", "160");
+            game.Do(Pad, "10", "2 Fire1", "160", "1 Fire1", "20");
             Game.Find("3").transform.position = Game.Find("Player1").transform.position;
-            game.Do("2");
+            game.Do("10");
 
             Assert.Equal(new[] { "SinglePlayerGame", "SinglePlayerDeath", "SinglePlayerGame" }, Game.Events);
             Assert.True(FlurryAgent.Instance.Calls[0].Timed);
@@ -190,6 +190,9 @@ public class JobTests
             Assert.False(GUIInputHelper.Held(GUIButtons.SwitchScene, 0));
             Assert.False(GUIInputHelper.Held(GUIButtons.SwitchScene, 1));
             Assert.False(GUIInputHelper.Held(GUIButtons.Jump, 2));
+
+            game.Do(Pad + ";a;b;c;d", "2");
+            Assert.Equal(GUIButtons.Nope, GUIInputHelper.AnyButtonPressed());
         }
     }
 

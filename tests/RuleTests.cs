@@ -100,6 +100,7 @@ public class RuleTests
             Assert.True(alive < 3, "the dead player still counts: " + alive);
             game.Do("400");
             Assert.InRange(Game.Level.CameraFocusRange(0), 4.7f, 4.8f);
+            Assert.InRange(Game.Level.GetPlayerPositionCenter(), 2.49f, 2.5f);
         }
     }
 

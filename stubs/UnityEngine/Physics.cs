@@ -218,12 +218,13 @@ namespace UnityEngine
             if (body != null && body.gameObject != to.gameObject) SendTo(body.gameObject, message, arg);
         }
 
+        // Like the engine, disabled scripts get these messages too.
         static void SendTo(GameObject go, string message, object arg)
         {
             foreach (Component c in go.components.ToArray())
             {
                 MonoBehaviour b = c as MonoBehaviour;
-                if ((object)b != null && b.enabled && !b.destroyed) b.Call(message, arg);
+                if ((object)b != null && !b.destroyed) b.Call(message, arg);
             }
         }
     }
