@@ -96,16 +96,15 @@ namespace UnityEngine
             JoystickNames = new string[0];
         }
 
-        public static bool GetButton(string buttonName) { return Known(buttonName) && now.Contains(buttonName); }
-        public static bool GetButtonDown(string buttonName) { return GetButton(buttonName) && !before.Contains(buttonName); }
-        public static bool GetButtonUp(string buttonName) { return Known(buttonName) && before.Contains(buttonName) && !now.Contains(buttonName); }
         // The engine throws for a button that the input settings lack; a null name never stands there.
-        static bool Known(string buttonName)
+        public static bool GetButton(string buttonName)
         {
             if (buttonName == null) throw new ArgumentException("Input Button  is not setup.");
-            return true;
+            return now.Contains(buttonName);
         }
 
+        public static bool GetButtonDown(string buttonName) { return GetButton(buttonName) && !before.Contains(buttonName); }
+        public static bool GetButtonUp(string buttonName) { return !GetButton(buttonName) && before.Contains(buttonName); }
         public static float GetAxis(string axisName) { float v; return Axes.TryGetValue(axisName, out v) ? v : 0; }
         public static bool GetMouseButtonDown(int button) { return GetButtonDown("mouse" + button); }
         public static string[] GetJoystickNames() { return (string[])JoystickNames.Clone(); }
