@@ -20,7 +20,7 @@ public class ChunkTrigger : MonoBehaviour
             foreach (var rigid in g.GetComponentsInChildren<Rigidbody>())
             {
                 // The new chunk's bodies take on this object's velocity.
-                rigid.rigidbody.velocity = this.rigidbody.velocity;
+                rigid.velocity = this.rigidbody.velocity;
             }
 
             Destroy(this);

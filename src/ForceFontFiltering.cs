@@ -7,6 +7,6 @@ public class ForceFontFiltering : MonoBehaviour
     /// </summary>
     void Start()
     {
-        ((MeshRenderer)this.GetComponent<MeshRenderer>()).material.mainTexture.filterMode = FilterMode.Point;
+        this.GetComponent<MeshRenderer>().material.mainTexture.filterMode = FilterMode.Point;
     }
 }
