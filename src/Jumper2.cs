@@ -151,9 +151,7 @@ public class Jumper2 : MonoBehaviour
                     }
                     else if (!attachedRock.CachedRigidBody.isKinematic)
                     {
-                        {
-                            StartCoroutine(RestoreCollision(attachedRock));
-                        }
+                        StartCoroutine(RestoreCollision(attachedRock));
                     }
                     // Pushes the rock back with twice the jump impulse, scaled by the same speed
                     // bonus.
