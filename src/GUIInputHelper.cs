@@ -131,7 +131,7 @@ public class GUIInputHelper : MonoBehaviour
     private static String GetButtonName(GUIButtons button, int index)
     {
         // Example: with six pads connected, indices 4 and 5 get null here.
-        if (index >= joystickNames.Length || index > 3)
+        if (index >= joystickNames.Length || index >= ButtonNames.Length)
         {
             return null;
         }
