@@ -162,7 +162,7 @@ public class LevelState : MonoBehaviour {
 	/// Returns the slot a score would take, or -1 when all five slots are filled by scores it
 	/// doesn't beat. Ties go below existing entries; e.g. 40 against [50, 40] returns 2.
 	/// </summary>
-	int IsHighscore( int score ) {
+	int HighscoreSlot( int score ) {
 		
 		for (int i = 0; i < 5; i++) {
 			if (i == Highscores.Count) {
@@ -178,7 +178,7 @@ public class LevelState : MonoBehaviour {
 	
 	void AddToHighscore (int score, string name) {
 		
-		int index = IsHighscore(score);
+		int index = HighscoreSlot(score);
 		if (index == -1) {
 			return;
 		}
@@ -539,8 +539,8 @@ public class LevelState : MonoBehaviour {
 
 		// Multiplayer reports the victim's own height. Single player reports the run's best
 		// height.
-		int platformsReached = IsMultiPlayer ? (int) jumper.transform.position.y : MaxHeightReached; 
-        Analytics.PlayerDeath(IsMultiPlayer, platformsReached, killer, chunk, id);
+		int heightReached = IsMultiPlayer ? (int) jumper.transform.position.y : MaxHeightReached; 
+        Analytics.PlayerDeath(IsMultiPlayer, heightReached, killer, chunk, id);
 
 				
 		Jumper2 lastAlivePlayer = null;
