@@ -29,9 +29,9 @@ public class SpinnerTester : MonoBehaviour
 		spinner.PlayerPosition = new Vector3(-2.1f, 0, 0);
 	}
 
-	void spinner_spinChanged (bool obj)
+	void spinner_spinChanged (bool spinning)
 	{
-		if(obj)
+		if(spinning)
 		{
 			// Relayed through SendMessage so a SpinAudio on the same object can react without a
 			// direct reference.
